@@ -11,12 +11,10 @@ public class BottleThrow : MonoBehaviour {
 
 	void FixedUpdate () { 
 		transform.Rotate(Vector3.right * Time.deltaTime * rotationSpeed);
-		// Thrust falls by 11 each physics step and the check stops it only after it reaches or
-		// passes zero, so a value not divisible by 11 ends slightly negative and keeps pushing the
-		// other way.
+		// Thrust falls by 11 each physics step and stops at zero.
 		rb.AddForce(Vector3.up * thrust	* Time.deltaTime);
 		rb.AddForce(Vector3.left * thrust/2 * Time.deltaTime);		
 		if(thrust > 0)
-			thrust -= 11;
+			thrust = Mathf.Max(thrust - 11, 0);
 	}
 }

@@ -22,7 +22,7 @@ public class FreeGiftTimer : MonoBehaviour {
 	/// </summary>
 	void OnLevelWasLoaded()
 	{
-		if (Application.loadedLevelName == "LevelComplete") 
+		if (Application.loadedLevelName == "ResultScene") 
 		{
 			ShowFreeGift ();
 		}
@@ -80,7 +80,7 @@ public class FreeGiftTimer : MonoBehaviour {
 			Minutes = 10;
 			Seconds = 0;
 			FreeGiftWon = true;
-			if (Application.loadedLevelName == "LevelComplete") 
+			if (Application.loadedLevelName == "ResultScene") 
 			{
 				ShowFreeGift ();
 			}
@@ -89,6 +89,7 @@ public class FreeGiftTimer : MonoBehaviour {
 
 	void ShowPopUp()
 	{
+		Instantiate (Resources.Load ("GiftPage"));
 	}
 	void ShowFreeGift()
 	{

@@ -108,7 +108,7 @@ public class GameManager : MonoBehaviour
 		pausePageCanvas.SetActive (false);
 
 		score = PlayerPrefs.GetInt ("Score");
-		TotalScore = PlayerPrefs.GetInt ("TotalScore");
+		TotalScore = PlayerPrefs.GetInt ("totalScore");
 
 		transp = GameObject.Find ("transp").GetComponent<GUITexture> ();
 		// Gives an overlay larger than the screen. On 1920x1080 the rect starts at (-960,-540) and
@@ -152,9 +152,9 @@ public class GameManager : MonoBehaviour
 		{
 		GuiTextureSizer ( allTextures[i] , allTextures[i].pixelInset.width,  allTextures[i].pixelInset.height);
 		}
-		// LevelSelection.level is 1-based, so bullets needs an entry for every level up to it. A
-		// level of 0 or past the array end throws.
-		bulletcount = bullets[LevelSelection.level - 1];
+		// LevelSelectionCs.selectedLevel is the 1-based level being played, so bullets needs an
+		// entry for every level up to it.
+		bulletcount = bullets[LevelSelectionCs.selectedLevel - 1];
 
 		// Font size is 2.8% of screen width, for example 53 on a 1920-wide screen.
 		scoretext.GetComponent<GUIText> ().fontSize = (int)(Screen.width * 0.028);
@@ -347,8 +347,8 @@ public class GameManager : MonoBehaviour
 		Debug.Log (levelno + "");
 		// Advances the theme unlock only when its stored value equals the level just played, so
 		// replaying an earlier level leaves it unchanged.
-		if (PlayerPrefs.GetInt ("UnlockTheme1") == SelectLevel.levelnum) {
-			PlayerPrefs.SetInt ("UnlockTheme1", SelectLevel.levelnum + 1);
+		if (PlayerPrefs.GetInt ("UnlockTheme1") == LevelSelectionCs.selectedLevel) {
+			PlayerPrefs.SetInt ("UnlockTheme1", LevelSelectionCs.selectedLevel + 1);
 		}
 		// Adds one unlocked level only when the selected level is at or beyond the stored count,
 		// so replays add nothing.

@@ -285,7 +285,7 @@ public void PrevBtnClick()
                 // button fades to half alpha when the current level is locked.
                 if (hitt.collider.name == "nextBtn")
                 {
-                    if (indx <= levelsObjPositions.Length)
+                    if (indx < levelsObjPositions.Length - 1)
                     {
                         indx++;
                         print("indx  " + indx);

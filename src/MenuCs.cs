@@ -96,6 +96,7 @@ public class MenuCs : MonoBehaviour
             print("+++ menu");
         }
         else {
+            showWS = false;
             ShowPage("gunselection");
         }
 

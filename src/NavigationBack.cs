@@ -53,7 +53,7 @@ public class NavigationBack : MonoBehaviour
             }
 
             // From a result scene the back key goes back to the menu on the weapon-selection page.
-            if (Application.loadedLevelName == "LevelComplete" || Application.loadedLevelName == "LevelFailedd")
+            if (Application.loadedLevelName == "ResultScene")
             {
                 Menu.fromLevelComplete = true;
                 Application.LoadLevel("Menu");

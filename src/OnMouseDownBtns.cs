@@ -108,6 +108,7 @@ public class OnMouseDownBtns : MonoBehaviour {
 
         if (PlayerPrefs.GetInt("soundKey") == 0)
         {
+            AudioSource.PlayClipAtPoint(btnSound, transform.position);
         }
         iTween.PunchScale(gameObject, iTween.Hash("x", gameObject.transform.localScale.x * -.15f, "y", gameObject.transform.localScale.y * -.15f, "time", 0.5));
 
