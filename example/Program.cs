@@ -45,7 +45,8 @@ public static class Host
 		string[] words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
 			return;
-		GameObject target = words.Length > 1 ? GameObject.Find (words [1]) : null;
+		string name = words [0] == "send" || words.Length < 2 ? words.ElementAtOrDefault (1) : line.Trim ().Substring (words [0].Length).Trim ();
+		GameObject target = name == null ? null : GameObject.Find (name);
 		if (words [0] == "tap" && target != null) {
 			Engine.Tap (target);
 			Engine.Frame ();
@@ -65,7 +66,7 @@ public static class Host
 		} else if (words [0] == "show" && words.Length == 1)
 			Show ();
 		else if (words [0] == "show")
-			Show (Engine.Objects.LastOrDefault (o => o.name == words [1]) ?? target);
+			Show (target ?? Engine.Objects.LastOrDefault (o => o.name == name));
 		else
 			Engine.Log ("not a command, or no active object of that name: " + line);
 	}
