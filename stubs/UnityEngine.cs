@@ -65,7 +65,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return (Transform)components [0]; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
 		public void SetActive (bool value)
@@ -150,7 +149,7 @@ namespace UnityEngine
 	{
 		internal Transform parentTransform;
 		internal List<Transform> children = new List<Transform> ();
-		public Vector3 localPosition, eulerAngles, localScale = Vector3.one;
+		public Vector3 localPosition, eulerAngles, localScale = new Vector3 (1, 1, 1);
 
 		public Transform parent { get { return parentTransform; } }
 
@@ -272,7 +271,7 @@ namespace UnityEngine
 
 	public struct Ray
 	{
-		public Vector3 origin, direction;
+		public Vector3 origin;
 	}
 
 	public struct RaycastHit
@@ -309,7 +308,7 @@ namespace UnityEngine
 
 		void FixedUpdate ()
 		{
-			velocity += Vector3.down * (9.81f * Time.deltaTime);
+			velocity += new Vector3 (0, -9.81f * Time.deltaTime, 0);
 			transform.position += velocity * Time.deltaTime;
 		}
 	}
@@ -329,7 +328,7 @@ namespace UnityEngine
 			}
 		}
 
-		public Ray ScreenPointToRay (Vector3 position) { return new Ray { origin = transform.position, direction = transform.forward }; }
+		public Ray ScreenPointToRay (Vector3 position) { return new Ray { origin = transform.position }; }
 	}
 
 	/// <summary>Its controller is scene data set by the host: the initial state, and the state each
@@ -438,7 +437,6 @@ namespace UnityEngine
 		}
 
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
-		public override string ToString () { return "(" + x + ", " + y + ")"; }
 	}
 
 	public struct Vector3
@@ -453,9 +451,7 @@ namespace UnityEngine
 		}
 
 		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
-		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3 (0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3 (0, -1, 0); } }
 		public static Vector3 left { get { return new Vector3 (-1, 0, 0); } }
 		public static Vector3 right { get { return new Vector3 (1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3 (0, 0, 1); } }

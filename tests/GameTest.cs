@@ -50,7 +50,7 @@ public abstract class GameTest
 		return Find (name).GetComponent<Text> ()?.text ?? Find (name).GetComponent<GUIText> ()?.text ?? Find (name).GetComponent<TextMesh> ().text;
 	}
 
-	protected static string[] Pages { get { return MenuCs._instance.allPages.Where (p => p.activeSelf).Select (p => p.name).ToArray (); } }
+	protected static string[] Pages { get { return MenuCs._instance.allPages.Where (p => p.activeInHierarchy).Select (p => p.name).ToArray (); } }
 
 	protected static int Count (string log, string part) { return log.Split (part).Length - 1; }
 }

@@ -94,10 +94,10 @@ public class RuleTests : GameTest
 		GameObject[] sets = LevelSelectionCs._instance.LevelSets;
 		foreach (int shown in new[] { 0, 1, 0 }) {
 			Play ("send LevelSelectionPage NextBtnClick");
-			Assert.Equal (new[] { shown == 0, shown == 1 }, sets.Select (s => s.activeSelf));
+			Assert.Equal (new[] { shown == 0, shown == 1 }, sets.Select (s => s.activeInHierarchy));
 		}
 		Play ("send LevelSelectionPage PrevBtnClick");
-		Assert.Equal (new[] { false, true }, sets.Select (s => s.activeSelf));
+		Assert.Equal (new[] { false, true }, sets.Select (s => s.activeInHierarchy));
 	}
 
 	[Fact]
