@@ -37,6 +37,7 @@ public static class Host
 		}
 		Application.LoadLevel ("Menu");
 		Engine.Frame ();
+		Engine.Frame ();
 	}
 
 	/// <summary>Runs one typed command.</summary>

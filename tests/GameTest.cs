@@ -17,7 +17,7 @@ public abstract class GameTest
 		.SelectMany (t => t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 		.Where (f => !f.IsLiteral && !f.IsInitOnly).ToArray ();
 	static readonly object[] initial = statics.Select (f => f.GetValue (null)).ToArray ();
-	readonly StringWriter log = new StringWriter ();
+	protected readonly StringWriter log = new StringWriter ();
 
 	protected const string WeaponPage = "send Canvas CheckButtonEvent playBtn";
 	protected static readonly string[] Level1 = { "wait 0.5", WeaponPage, "send GunSelectionPage ContinueBtnFun", "send Lv(1) OnCurrentLevelLoad", "wait 1", "send GameManager Resume" };

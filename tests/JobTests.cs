@@ -8,11 +8,11 @@ public class JobTests : GameTest
 	[Fact]
 	public void MainMenuOpens ()
 	{
-		string log = Play ("wait 2.5");
+		Play ("wait 2.5");
 		Assert.Equal ("Menu", Application.loadedLevelName);
 		Assert.Equal (new[] { "MenuPage" }, Pages);
 		Assert.Equal (new[] { 1f, 0, 0, 0 }, MenuCs._instance.allSounds.Select (s => s.volume));
-		Assert.Contains ("[ad] Menu ad request", log);
+		Assert.Contains ("[ad] Menu ad request", log.ToString ());
 		Assert.Equal (-2f, Find ("playBtn").transform.localPosition.y, 3);
 		Assert.Equal (-2f, Find ("storeBtn").transform.localPosition.y, 3);
 		Assert.Equal (1f, Find ("ach_btn").transform.localScale.x, 3);
@@ -23,7 +23,7 @@ public class JobTests : GameTest
 	[Fact]
 	public void PageButtons ()
 	{
-		Play ("wait 2", "send Canvas CheckButtonEvent settingsBtn");
+		Play ("send Canvas CheckButtonEvent settingsBtn");
 		Assert.Equal (new[] { "SettingsPage" }, Pages);
 		Play ("send Canvas CheckButtonEvent settingsBackBtn", "send Canvas CheckButtonEvent storeBtn");
 		Assert.Equal (new[] { "StorePage" }, Pages);
@@ -330,6 +330,7 @@ public class JobTests : GameTest
 		Assert.DoesNotContain ("[sound]", log);
 		Host.Start ();
 		PlayerPrefs.SetInt ("musicKey", 1);
+		Application.LoadLevel ("Menu");
 		Play ("wait 2");
 		Assert.True (Find ("Music").GetComponent<AudioSource> ().mute);
 		Assert.All (MenuCs._instance.allSounds, s => Assert.Equal (1, s.volume));

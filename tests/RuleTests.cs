@@ -41,6 +41,7 @@ public class RuleTests : GameTest
 			Host.Start ();
 			LevelSelectionCs.selectedLevel = level;
 			MenuCs.fromLevelComplete = true;
+			Application.LoadLevel ("ResultScene");
 			Play ("wait 0.1");
 			Assert.Equal (score, Text ("LcScoreText"));
 		}
