@@ -399,13 +399,13 @@ public class GameManager : MonoBehaviour
 
 	void Check ()
 	{
-		if (btscount == 0 && Tgcount <= 0) {
+		if (btscount == 0 && Tgcount <= 0 && !IsInvoking ("LevelCompleted")) {
 			Tgcount = 0;
             Debug.Log("Completed");
 			Invoke ("LevelCompleted", 1f);
 		}
 		// Completion needs only no targets left. Shots left do not matter.
-		if (Tgcount <= 0)
+		if (Tgcount <= 0 && !IsInvoking ("LevelCompleted"))
 		{
 			Tgcount = 0;
             Debug.Log("Completed");

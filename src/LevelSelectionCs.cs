@@ -289,6 +289,7 @@ public void PrevBtnClick()
                     {
                         indx++;
                         print("indx  " + indx);
+                        iTween.MoveTo(levelsObj.gameObject, iTween.Hash("x", levelsObjPositions[indx], "time", 1, "delay", 0, "easetype", "easeOutExpo", "islocal", true));
                         for (int i = 0; i < allLevelIcons.Length; i++)
                         {
                             iTween.ScaleTo(allLevelIcons[i].gameObject, iTween.Hash("x", .7, "y", .7, "time", 1, "delay", 0, "easetype", "easeOutExpo", "islocal", true));

@@ -165,7 +165,7 @@ public class Menu : MonoBehaviour
 
     public void MenuFromSettings()
     {
-        camAnimator.enabled = false;
+        camAnimator.enabled = true;
         currentPage = "menu";
         fromGunSelection = false;
     }

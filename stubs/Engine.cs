@@ -303,6 +303,11 @@ namespace UnityEngine
 			invokes.RemoveAll (call => call.target == target && call.method == method);
 		}
 
+		internal static bool Pending (MonoBehaviour target, string method)
+		{
+			return invokes.Exists (call => call.target == target && call.method == method);
+		}
+
 		/// <summary>Runs a coroutine to its next yield; WaitForSeconds waits scaled time.</summary>
 		internal static void Step (Call co)
 		{

@@ -194,6 +194,7 @@ namespace UnityEngine
 	{
 		public void Invoke (string methodName, float time) { Engine.Later (this, methodName, time); }
 		public void CancelInvoke (string methodName) { Engine.Cancel (this, methodName); }
+		public bool IsInvoking (string methodName) { return Engine.Pending (this, methodName); }
 		public void StartCoroutine (IEnumerator routine) { Engine.Step (new Engine.Call { target = this, routine = routine }); }
 		public static void print (object message) { Debug.Log (message); }
 	}

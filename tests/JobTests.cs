@@ -52,6 +52,9 @@ public class JobTests : GameTest
 		log += Play ("tap settingBtn", "wait 2");
 		Assert.Equal (Find ("SettingsCamPosition").transform.position.ToString (), Camera.main.transform.position.ToString ());
 		Assert.Equal (5, Count (log, "[sound] buttonSound"));
+		Play ("send Menu MenuFromSettings", "tap playBtn", "wait 1.5");
+		Assert.Equal ("gunselection", Menu.currentPage);
+		Play ("tap gunSelBack", "wait 1.5", "tap settingBtn", "wait 2");
 
 		Play ("key Escape", "wait 3.5", "tap playBtn", "wait 1.5", WeaponPage, "send GunSelectionPage OnNextBtn", "tap continueGsBtn");
 		Assert.True (Find ("BuyPopUp") && Find ("BlackBackdrop"));
@@ -135,6 +138,7 @@ public class JobTests : GameTest
 		Assert.Equal (("Menu", 1), (Application.loadedLevelName, PlayerPrefs.GetInt ("unlockedLevels")));
 		Play ("tap nextBtn", "wait 1");
 		Assert.Equal (1f, Find ("LevelIcon2").transform.localScale.x, 3);
+		Assert.Equal (-2f, Find ("LevelIcons").transform.localPosition.x, 3);
 		Assert.Equal (0.7f, Find ("LevelIcon1").transform.localScale.x, 3);
 		Play ("tap prevBtn", "wait 1");
 		Assert.Equal (1f, Find ("LevelIcon1").transform.localScale.x, 3);
