@@ -257,16 +257,16 @@ public void PrevBtnClick()
         levelsRemaing.text = (PlayerPrefs.GetInt("unlockedLevels"))+"/"+100;
 
        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-       RaycastHit hitt;
+       RaycastHit hit;
        // Only colliders within 100 units of the camera can be hit.
-       if (Physics.Raycast(ray, out hitt, 100))
+       if (Physics.Raycast(ray, out hit, 100))
         {
             if (Input.GetMouseButtonDown(0))
             { 
                 //What object did it hit?
                 
-                Debug.DrawLine(ray.origin, hitt.point);
-                if (hitt.collider.name == "continueBtn")
+                Debug.DrawLine(ray.origin, hit.point);
+                if (hit.collider.name == "continueBtn")
                 {
 
                     print("index " + indx);
@@ -283,7 +283,7 @@ public void PrevBtnClick()
                 }
                 // Shrinks every icon to 0.7 and grows the current one to full size; the continue
                 // button fades to half alpha when the current level is locked.
-                if (hitt.collider.name == "nextBtn")
+                if (hit.collider.name == "nextBtn")
                 {
                     if (indx < levelsObjPositions.Length - 1)
                     {
@@ -310,7 +310,7 @@ public void PrevBtnClick()
                     }
 
                 }
-                if (hitt.collider.name == "prevBtn")
+                if (hit.collider.name == "prevBtn")
                 {
                     if (indx >= 0)
                     {

@@ -43,19 +43,19 @@ public class QuitPageCs : MonoBehaviour
     void Update()
     {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-        RaycastHit hitt;
-        if (Physics.Raycast(ray, out hitt, 100))
+        RaycastHit hit;
+        if (Physics.Raycast(ray, out hit, 100))
         {
             if (Input.GetMouseButtonDown(0))
             {
 
-                print(hitt.collider.name);
-                if (hitt.collider.name == "yesBtnQuit")
+                print(hit.collider.name);
+                if (hit.collider.name == "yesBtnQuit")
                 {
                             Application.Quit();
                 }
 
-                if (hitt.collider.name == "noBtnQuit")
+                if (hit.collider.name == "noBtnQuit")
                 {
                     // The delay lets the tap register before the dialog closes.
                     Invoke("CancelQuit", 0.3f);
