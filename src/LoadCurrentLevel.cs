@@ -12,18 +12,18 @@ public class LoadCurrentLevel : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        string tempStr;
+        string levelNumStr;
         if (gameObject.name.Length > 5)
         {
-            tempStr = gameObject.name.Substring(3, 2);
+            levelNumStr = gameObject.name.Substring(3, 2);
         }
         else {
-            tempStr = gameObject.name.Substring(3, 1);
+            levelNumStr = gameObject.name.Substring(3, 1);
         }
 
-        if (tempStr.Substring(1) == ")")
-            tempStr = tempStr.Remove(1);
-        currentLevelNum = int.Parse(tempStr);
+        if (levelNumStr.Substring(1) == ")")
+            levelNumStr = levelNumStr.Remove(1);
+        currentLevelNum = int.Parse(levelNumStr);
         LevelText.text = string.Empty + currentLevelNum;
 	}
 
