@@ -134,7 +134,7 @@ public class GameManager : MonoBehaviour
 		bullettext = GameObject.Find ("BulletText").GetComponent<GUIText> ();
 
 
-		HUD = GameObject.Find ("HUD").gameObject;
+		HUD = GameObject.Find ("HUD");
 		CurrentLevel = levelno;
 		print("presentlevel" + CurrentLevel);
 		GuiTextureSizer (shootbutton, 172f, 180f);
@@ -157,21 +157,21 @@ public class GameManager : MonoBehaviour
 		bulletcount = bullets[LevelSelectionCs.selectedLevel - 1];
 
 		// Font size is 2.8% of screen width, for example 53 on a 1920-wide screen.
-		scoretext.GetComponent<GUIText> ().fontSize = (int)(Screen.width * 0.028);
+		scoretext.fontSize = (int)(Screen.width * 0.028);
 
-		scoretext.GetComponent<GUIText> ().text = string.Empty + score.ToString ();
+		scoretext.text = score.ToString ();
 
-		Totalscoretext.GetComponent<GUIText> ().fontSize = (int)(Screen.width * 0.028);
-		Totalscoretext.GetComponent<GUIText> ().text = string.Empty + TotalScore.ToString ();
+		Totalscoretext.fontSize = (int)(Screen.width * 0.028);
+		Totalscoretext.text = TotalScore.ToString ();
 
-		targettext.GetComponent<GUIText> ().fontSize = (int)(Screen.width * 0.028);
-		targettext.GetComponent<GUIText> ().text = string.Empty + Tgcount.ToString ();
+		targettext.fontSize = (int)(Screen.width * 0.028);
+		targettext.text = Tgcount.ToString ();
 
-		bullettext.GetComponent<GUIText> ().fontSize = (int)(Screen.width * 0.028);
-		bullettext.GetComponent<GUIText> ().text = string.Empty + btscount.ToString ();
+		bullettext.fontSize = (int)(Screen.width * 0.028);
+		bullettext.text = btscount.ToString ();
 
-		timetext.GetComponent<GUIText> ().fontSize = (int)(Screen.width * 0.028);
-		timetext.GetComponent<GUIText> ().text = string.Empty + time.ToString ();
+		timetext.fontSize = (int)(Screen.width * 0.028);
+		timetext.text = time.ToString ();
 
 
 		ShowAdd ();
@@ -198,7 +198,7 @@ public class GameManager : MonoBehaviour
 		{
 			btscount = 0;
 		}
-		bullettext.GetComponent<GUIText> ().text = string.Empty + btscount.ToString ();
+		bullettext.text = btscount.ToString ();
 		// Deferred rather than called within this method.
 		Invoke("CheckforFail",0);
 	}
@@ -206,7 +206,7 @@ public class GameManager : MonoBehaviour
 	{
 		btscount += 2 ;
 		bulletcount += 2;
-		bullettext.GetComponent<GUIText> ().text = string.Empty + btscount.ToString ();
+		bullettext.text = btscount.ToString ();
 	}
 	public void RefillBullets()
 	{
@@ -220,7 +220,7 @@ public class GameManager : MonoBehaviour
 	{
 		Debug.Log ("ScorePop 1");
 		Targetcount-- ;
-		bullettext.GetComponent<GUIText> ().text = string.Empty + btscount.ToString ();
+		bullettext.text = btscount.ToString ();
 
 		scPopRect.anchoredPosition = new Vector2(0,0);
 		ScorePop.SetActive (true);
@@ -240,21 +240,21 @@ public class GameManager : MonoBehaviour
 
 		score += 10;
 
-		scoretext.GetComponent<GUIText> ().text = string.Empty + score.ToString ();
+		scoretext.text = score.ToString ();
 	}
 	public void IncreaseScorebybonus()
 	{
 
 		score += 30;
 
-		scoretext.GetComponent<GUIText> ().text = string.Empty + score.ToString ();
+		scoretext.text = score.ToString ();
 	}
 
 	public void DecreaseScore()
 	{
 		score -- ;
 
-		scoretext.GetComponent<GUIText> ().text = string.Empty + score.ToString ();
+		scoretext.text = score.ToString ();
 	}
 
 	public void DecreaseTgcount()
@@ -262,7 +262,7 @@ public class GameManager : MonoBehaviour
 		Debug.Log ("ScorePop 2");
 		Tgcount -- ;
 
-		targettext.GetComponent<GUIText> ().text = string.Empty + Tgcount.ToString ();
+		targettext.text = Tgcount.ToString ();
 
 		// Cancels the pending hide and the running tween from an earlier hit. The popup then
 		// restarts from (0,0), and its hide counts from this hit.
@@ -279,7 +279,7 @@ public class GameManager : MonoBehaviour
 	{
 		// time counts frames, so 500 adds about 8 displayed seconds (500 / 60).
 		time += 500 ;
-		timetext.GetComponent<GUIText> ().text = string.Empty + (time / 60).ToString ();
+		timetext.text = (time / 60).ToString ();
 
 	}
 
@@ -290,7 +290,7 @@ public class GameManager : MonoBehaviour
 
 	void GamePause()
 	{
-		HUD.gameObject.SetActive (false);
+		HUD.SetActive (false);
 		SoundController.Static.PlayClickSound();
 		pausePageCanvas.SetActive(true);
 		Time.timeScale = 0;		
@@ -311,7 +311,7 @@ public class GameManager : MonoBehaviour
 	
 		// Pauses only from running play with the HUD shown, so Escape on the pause page does not
 		// reopen it.
-		if(Input.GetKeyUp(KeyCode.Escape) && Time.timeScale == 1 && HUD.gameObject.gameObject.activeInHierarchy)
+		if(Input.GetKeyUp(KeyCode.Escape) && Time.timeScale == 1 && HUD.activeInHierarchy)
 		{
 			GamePause();
 			
@@ -330,7 +330,7 @@ public class GameManager : MonoBehaviour
 		{
 			time -- ;
 		}
-		timetext.GetComponent<GUIText>().text = string.Empty + (time / 60).ToString ();
+		timetext.text = (time / 60).ToString ();
 		if (time == 0)
 		{
 			Invoke ("LevelFailed", 0.5f);
@@ -421,7 +421,7 @@ public class GameManager : MonoBehaviour
 		SoundController.Static.PlayClickSound();
 		Time.timeScale = 1f;
 		pausePageCanvas.SetActive(false);
-		HUD.gameObject.SetActive(true);
+		HUD.SetActive(true);
 	}
 
 	void PopupPage()
