@@ -174,10 +174,10 @@ public class GameManager : MonoBehaviour
 		timetext.text = time.ToString ();
 
 
-		ShowAdd ();
+		ShowAd ();
 
 	}
-	void ShowAdd()
+	void ShowAd()
 	{
 		// Both calls use the stored unlockedLevels count, not levelno.
 		AdManager.instance.RunActions (AdManager.PageType.InGame, PlayerPrefs.GetInt ("unlockedLevels"), 0);
